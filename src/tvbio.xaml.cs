@@ -55,8 +55,7 @@ namespace Filmtipset
                 int i = 0;
                 foreach (Tv tv in deserializeTtReport.Data.Tvs.Tv)
                 {
-                    // Meant to cap the list at 50 entries, but i is never increased, so as written
-                    // this check never stops the loop.
+                    // Caps the list at 50 entries; i counts the entries added.
                     if (i == 50)
                         break;
 
@@ -70,7 +69,10 @@ namespace Filmtipset
                     // Entries without a channel are skipped, but only after their logo and time
                     // have been set.
                     if (tv.TvInfo.Channel != "")
+                    {
                         TvData.Add(tv);
+                        i++;
+                    }
                 }
                 listTvShows.ItemsSource = TvData;
             }

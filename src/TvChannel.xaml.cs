@@ -29,6 +29,7 @@ namespace Filmtipset.Images
 
                 // The logo path depends on the key matching an image file name.
                 ChannelIcon.Source = new BitmapImage(new Uri("/Images/" + channelName + ".png", UriKind.Relative));
+                ChannelDesc.Text = UppdercaseFirst(channelName);
   
                 
 
