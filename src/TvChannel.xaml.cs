@@ -29,7 +29,7 @@ namespace Filmtipset.Images
 
                 // The logo path depends on the key matching an image file name.
                 ChannelIcon.Source = new BitmapImage(new Uri("/Images/" + channelName + ".png", UriKind.Relative));
-                ChannelDesc.Text = UppdercaseFirst(channelName);
+                ChannelDesc.Text = UppercaseFirst(channelName);
   
                 
 
@@ -47,7 +47,7 @@ namespace Filmtipset.Images
     /// Returns an empty string for null or empty input, otherwise the input with its first
     /// character upper-cased.
     /// </summary>
-    private string UppdercaseFirst(string s)
+    private string UppercaseFirst(string s)
     {
         // Check for empty string.
         if (string.IsNullOrEmpty(s))
