@@ -88,10 +88,10 @@ namespace Filmtipset.Images
 
         private void listTvMovies_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Tv selectedFriend = (sender as ListBox).SelectedItem as Tv;
+            Tv selectedTv = (sender as ListBox).SelectedItem as Tv;
 
-            if (selectedFriend != null)
-                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedFriend.Imdb, UriKind.Relative));
+            if (selectedTv != null)
+                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedTv.Imdb, UriKind.Relative));
         }
     }
 }

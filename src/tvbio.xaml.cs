@@ -129,18 +129,18 @@ namespace Filmtipset
         /// </summary>
         private void listTvShows_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Tv selectedFriend = (sender as ListBox).SelectedItem as Tv;
+            Tv selectedTv = (sender as ListBox).SelectedItem as Tv;
 
-            if (selectedFriend != null)
-                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedFriend.Imdb, UriKind.Relative));
+            if (selectedTv != null)
+                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedTv.Imdb, UriKind.Relative));
         }
 
         private void listboxBio_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Movie selectedFriend = (sender as ListBox).SelectedItem as Movie;
+            Movie selectedMovie = (sender as ListBox).SelectedItem as Movie;
 
-            if (selectedFriend != null)
-                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedFriend.Imdb, UriKind.Relative));
+            if (selectedMovie != null)
+                NavigationService.Navigate(new Uri("/ViewSingleMovie.xaml?imdb=" + selectedMovie.Imdb, UriKind.Relative));
         }
 
         /// <summary>
