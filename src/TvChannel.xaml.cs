@@ -67,10 +67,10 @@ namespace Filmtipset.Images
 
             string res = e.Result;
             XmlSerializer serializer = new XmlSerializer(typeof(TvList));
-            TvList deserializeTtReport = (TvList)serializer.Deserialize(new StringReader(res));
+            TvList tvList = (TvList)serializer.Deserialize(new StringReader(res));
             List<Tv> TvData = new List<Tv>();
 
-            foreach (Tv tv in deserializeTtReport.Data.Tvs.Tv)
+            foreach (Tv tv in tvList.Data.Tvs.Tv)
             {
                 // The channel match is case-sensitive, and only entries with a non-empty Image are
                 // listed.

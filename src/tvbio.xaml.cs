@@ -50,10 +50,10 @@ namespace Filmtipset
                 // below and shows the exception text.
                 string res = e.Result;
                 XmlSerializer serializer = new XmlSerializer(typeof(TvList));
-                TvList deserializeTtReport = (TvList)serializer.Deserialize(new StringReader(res));
+                TvList tvList = (TvList)serializer.Deserialize(new StringReader(res));
                 List<Tv> TvData = new List<Tv>();
                 int i = 0;
-                foreach (Tv tv in deserializeTtReport.Data.Tvs.Tv)
+                foreach (Tv tv in tvList.Data.Tvs.Tv)
                 {
                     // Caps the list at 50 entries; i counts the entries added.
                     if (i == 50)
@@ -105,9 +105,9 @@ namespace Filmtipset
             {
                 string res = e.Result;
                 XmlSerializer serializer = new XmlSerializer(typeof(VideoList));
-                VideoList deserializeJamReport = (VideoList)serializer.Deserialize(new StringReader(res));
+                VideoList videoList = (VideoList)serializer.Deserialize(new StringReader(res));
                 List<Movie> movieList = new List<Movie>();
-                foreach (Movie movie in deserializeJamReport.Data.Movies.Movie)
+                foreach (Movie movie in videoList.Data.Movies.Movie)
                 {
                     // Appends a Swedish unit to the length, so "120" shows as "120 minuter".
                     movie.Length += " minuter";
