@@ -25,12 +25,12 @@ namespace Filmtipset
             {
                 // Each download uses its own WebClient; the completion handler runs on the UI
                 // thread, so it can set list sources directly.
-                WebClient bioClient = new WebClient();
+                WebClient tvClient = new WebClient();
                 // The feeds are read as ISO-8859-1 so Swedish letters in titles and channel names
                 // decode correctly.
-                bioClient.Encoding = Encoding.GetEncoding("iso-8859-1");
-                bioClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(clientTv_DownloadStringCompleted);
-                bioClient.DownloadStringAsync(new Uri(FilmtipsetProps.TvUrl));
+                tvClient.Encoding = Encoding.GetEncoding("iso-8859-1");
+                tvClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(clientTv_DownloadStringCompleted);
+                tvClient.DownloadStringAsync(new Uri(FilmtipsetProps.TvUrl));
             }
             catch
             {
