@@ -68,7 +68,7 @@ namespace Filmtipset.Images
             string res = e.Result;
             XmlSerializer serializer = new XmlSerializer(typeof(TvList));
             TvList tvList = (TvList)serializer.Deserialize(new StringReader(res));
-            List<Tv> TvData = new List<Tv>();
+            List<Tv> tvData = new List<Tv>();
 
             foreach (Tv tv in tvList.Data.Tvs.Tv)
             {
@@ -78,11 +78,11 @@ namespace Filmtipset.Images
                 {
                     // Drops the last three characters, for example "21:00:00" becomes "21:00".
                     tv.Time = tv.TvInfo.Time.Substring(0, tv.TvInfo.Time.Length - 3);
-                    TvData.Add(tv);
+                    tvData.Add(tv);
                 }
             }
 
-            listTvMovies.ItemsSource = TvData;
+            listTvMovies.ItemsSource = tvData;
 
         }
 

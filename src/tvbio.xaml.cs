@@ -51,7 +51,7 @@ namespace Filmtipset
                 string res = e.Result;
                 XmlSerializer serializer = new XmlSerializer(typeof(TvList));
                 TvList tvList = (TvList)serializer.Deserialize(new StringReader(res));
-                List<Tv> TvData = new List<Tv>();
+                List<Tv> tvData = new List<Tv>();
                 int i = 0;
                 foreach (Tv tv in tvList.Data.Tvs.Tv)
                 {
@@ -70,11 +70,11 @@ namespace Filmtipset
                     // have been set.
                     if (tv.TvInfo.Channel != "")
                     {
-                        TvData.Add(tv);
+                        tvData.Add(tv);
                         i++;
                     }
                 }
-                listTvShows.ItemsSource = TvData;
+                listTvShows.ItemsSource = tvData;
             }
             catch (Exception ee)
             {
